@@ -43,8 +43,7 @@ namespace BMS.Facade
                 data.AppendLine(key);
                 data.AppendLine(value.Parameters[key]);
             }
-            string returnValue = Encryptor.Encrypt(data.ToString());
-            return returnValue;
+            return Encryptor.Encrypt(data.ToString());
         }
 
         /// <summary>
