@@ -19,7 +19,7 @@ namespace BMS.Facade
         private static string _defaultUserName;
 
 
-        #region Property Definitions
+        #region Encryption Methods
 
         /// <summary>
         /// Writes each field on its own line in a fixed order that Decrypt reads back, so both
